@@ -425,6 +425,7 @@ public class GameForm : Form
         // Timer to create fade effect
         var fadeTimer = new Timer { Interval = 50 }; // Adjust interval for smoothness
         int opacity = 100; // Starting opacity
+        Image originalImage = pointsImage.Image;
         fadeTimer.Tick += (s, e) =>
         {
             opacity -= 10; // Decrease opacity
@@ -437,9 +438,9 @@ public class GameForm : Form
             }
             else
             {
-                // Each tick redraws the already faded image, so alpha compounds. After two ticks
-                // it is 0.9 x 0.8 = 0.72 of the original, not 0.8.
-                pointsImage.Image = SetImageOpacity(pointsImage.Image, opacity / 100f);
+                // Each tick fades the original image, so after two ticks it is at 0.8 of the
+                // original's alpha.
+                pointsImage.Image = SetImageOpacity(originalImage, opacity / 100f);
             }
         };
         fadeTimer.Start();
