@@ -170,6 +170,9 @@ public class GameForm : Form
         messageTimer.Tick += (s, e) =>
         {
             this.Controls.RemoveByKey("tryAgainMessage");
+            // Enabled again first, since Mono ignores a close sent to a disabled form.
+            this.Enabled = true;
+            Close();
         };
     }
 
@@ -581,9 +584,8 @@ public class GameForm : Form
         };
         this.Controls.Add(message);
 
+        // The message timer closes the form once the message is taken away.
         messageTimer.Start();
-        // Disabling the form also disables the close button, so the refusal screen cannot be
-        // closed through it.
         this.Enabled = false; // Disable interaction with the form
     }
 
