@@ -195,8 +195,10 @@ public class GameForm : Form
             throw new ArgumentException("Failed to create bitmap from the specified file.", ex);
         }
 
-        // The cursor is built from an icon handle made from the bitmap.
+        // The cursor is built from an icon handle made from the bitmap. The handle is a separate
+        // copy, so the bitmap is disposed once it is made.
         IntPtr cursorHandle = bitmap.GetHicon();
+        bitmap.Dispose();
         return new Cursor(cursorHandle);
     }
 
@@ -218,7 +220,9 @@ public class GameForm : Form
         if (countdown > 0)
         {
             string filePath = Path.Combine(Application.StartupPath, "Resources", $"{countdown}.png");
+            Image previousImage = countdownLabel.Image;
             countdownLabel.Image = System.Drawing.Image.FromFile(filePath);
+            previousImage.Dispose();
             countdownLabel.Text = string.Empty; // Clear the text
         }
         else
@@ -244,7 +248,9 @@ public class GameForm : Form
         }
 
         // Dim the background
+        Image screenshot = this.BackgroundImage;
         this.BackgroundImage = DimImage(this.BackgroundImage);
+        screenshot.Dispose();
     }
 
     private Bitmap DimImage(Image image)
@@ -268,6 +274,7 @@ public class GameForm : Form
             // Draw the image with the color matrix applied
             g.DrawImage(image, new System.Drawing.Rectangle(0, 0, image.Width, image.Height),
                 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
+            attributes.Dispose();
         }
         return dimmedImage;
     }
@@ -352,8 +359,12 @@ public class GameForm : Form
                 UpdateLabels();
             }
             // The life timer is stopped after its first tick, so each target is removed at most
-            // once.
+            // once. The target, clicked or not, is no longer shown, so it is disposed with its
+            // image and timer.
             targetLifeTimer.Stop();
+            targetLifeTimer.Dispose();
+            target.Image?.Dispose();
+            target.Dispose();
         };
         targetLifeTimer.Start();
     }
@@ -418,6 +429,7 @@ public class GameForm : Form
         displayTimer.Tick += (s, e) =>
         {
             displayTimer.Stop();
+            displayTimer.Dispose();
             FadeOutPointsImage(pointsImage);
         };
         displayTimer.Start();
@@ -437,13 +449,22 @@ public class GameForm : Form
             if (opacity <= 0)
             {
                 fadeTimer.Stop();
+                fadeTimer.Dispose();
                 this.Controls.Remove(pointsImage);
+                pointsImage.Image?.Dispose();
+                originalImage.Dispose();
+                pointsImage.Dispose();
             }
             else
             {
                 // Each tick fades the original image, so after two ticks it is at 0.8 of the
-                // original's alpha.
+                // original's alpha. The faded copy it replaces is disposed.
+                Image previousImage = pointsImage.Image;
                 pointsImage.Image = SetImageOpacity(originalImage, opacity / 100f);
+                if (previousImage != originalImage)
+                {
+                    previousImage?.Dispose();
+                }
             }
         };
         fadeTimer.Start();
@@ -459,6 +480,7 @@ public class GameForm : Form
             System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
             attributes.SetColorMatrix(colorMatrix, System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
             g.DrawImage(image, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
+            attributes.Dispose();
         }
         return bmp;
     }
