@@ -146,8 +146,10 @@ public class ToolbarHelpForm : Form
         // Style the Website cell as a hyperlink
         var websiteCell = helpGridView.Rows[logoRow].Cells[3];
         websiteCell.Style.ForeColor = Color.Blue;
-        // The Font is created on each load and kept only by the cell style.
+        // The Font is created on each load and kept only by the cell style, so it is disposed with
+        // the form.
         websiteCell.Style.Font = new Font(helpGridView.Font, FontStyle.Underline);
+        this.Disposed += (s, e) => websiteCell.Style.Font.Dispose();
 
         // Must run after all rows are added, since the size is measured from the rows present.
         AdjustFormSize();
