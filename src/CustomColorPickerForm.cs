@@ -9,7 +9,7 @@ public class CustomColorPickerForm : Form
     /// Stays default (Color.Empty) unless a swatch is clicked.
     /// </summary>
     private Color selectedColor;
-    private ToolTip toolTip; // Add ToolTip field
+    private ToolTip toolTip;
 
     public Color SelectedColor => selectedColor;
 
