@@ -133,13 +133,12 @@ public class ToolbarHelpForm : Form
         helpGridView.Rows.Add(null, "Drag", "Drag the canvas", "Middle Mouse Button");
 
         // Add Desk Shot logo, name, high score and website
-        string highScore = Settings.Default.HighScore.ToString();
         // Rows.Add returns the new row index, which is needed to style this row's cells
         // afterwards.
         int logoRow = helpGridView.Rows.Add(
             ResourceHelper.LoadImage("deskshot.png"),
             "Desk Shot",
-            $"High Score: {highScore}",
+            $"High Score: {Settings.Default.HighScore}",
             DESKSHOT_URL
         );
 
